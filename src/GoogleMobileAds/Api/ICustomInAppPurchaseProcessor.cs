@@ -1,0 +1,9 @@
+namespace GoogleMobileAds.Api {
+  
+  /// <summary>
+  /// Implemented by the app to handle in-app purchases itself.
+  /// </summary>
+  public interface ICustomInAppPurchaseProcessor {
+    void ProcessInAppPurchase(ICustomInAppPurchase purchase);
+  }
+}

@@ -1,0 +1,27 @@
+using System;
+using GoogleMobileAds.Api;
+
+namespace GoogleMobileAds.Common {
+  
+  /// <summary>
+  /// Platform-specific banner implementation; load, open, close and leave outcomes come back
+  /// through the five events, not return values.
+  /// </summary>
+  internal interface IBannerClient {
+    event EventHandler<EventArgs> OnAdLoaded;
+    event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+    event EventHandler<EventArgs> OnAdOpening;
+    event EventHandler<EventArgs> OnAdClosed;
+    event EventHandler<EventArgs> OnAdLeavingApplication;
+    
+    void CreateBannerView(string adUnitId, AdSize adSize, AdPosition position);
+    
+    void LoadAd(AdRequest request);
+    
+    void ShowBannerView();
+    
+    void HideBannerView();
+    
+    void DestroyBannerView();
+  }
+}
