@@ -215,7 +215,7 @@ public class CheckerPiece : NetworkBehaviour
                 // Sets the host's colour directly and sends the same colour to clients. Movement
                 // types are left as they are.
                 gridGenerator.CellPositions[x, y].GetComponent<SpriteRenderer>().color = Color.white;
-                gridGenerator.CellPositions[x, y].CallRpc_colourCell(Color.white);
+                gridGenerator.CellPositions[x, y].Rpc_colourCell(Color.white);
             }
         }
     }
@@ -265,7 +265,7 @@ public class CheckerPiece : NetworkBehaviour
                 // The child at index 1 is shown as the crown here and in Rpc_showCrown, so the
                 // prefab must keep it at that index.
                 transform.GetChild(1).gameObject.SetActive(true);
-                CallRpc_showCrown();
+                Rpc_showCrown();
             }
 
             //Set the previous cell just landed on to false, as the piece is no longer there.
@@ -302,12 +302,12 @@ public class CheckerPiece : NetworkBehaviour
         if (isSelectable)
         {
             GetComponent<Renderer>().material.color = Color.cyan;
-            CallRpc_colourSelectableStatus(Color.cyan);
+            Rpc_colourSelectableStatus(Color.cyan);
         }
         else
         {
             GetComponent<Renderer>().material.color = Color.red;
-            CallRpc_colourSelectableStatus(Color.red);
+            Rpc_colourSelectableStatus(Color.red);
         }
     }
 

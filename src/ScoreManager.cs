@@ -59,7 +59,7 @@ public class ScoreManager : NetworkBehaviour
                 foreach (var i in whiteResult)
                 {
                     // Every canvas gets both totals, not just the team that scored.
-                    i.CallRpc_SetScores(scoreBoard.whiteScore, scoreBoard.blackScore);
+                    i.Rpc_SetScores(scoreBoard.whiteScore, scoreBoard.blackScore);
                 }
                
                 break;
@@ -70,7 +70,7 @@ public class ScoreManager : NetworkBehaviour
                 var blackResult = FindObjectsOfType<InGameCanvas>();
                 foreach (var i in blackResult)
                 {
-                    i.CallRpc_SetScores(scoreBoard.whiteScore, scoreBoard.blackScore);
+                    i.Rpc_SetScores(scoreBoard.whiteScore, scoreBoard.blackScore);
                 }
                 break;
         }
@@ -94,7 +94,7 @@ public class ScoreManager : NetworkBehaviour
             FinishGameCanvas[] gameEndCanvases = FindObjectsOfType<FinishGameCanvas>();
             foreach (FinishGameCanvas endGame in gameEndCanvases)
             {
-                endGame.CallRpc_forceWin(winner);
+                endGame.Rpc_forceWin(winner);
             }
         }
     }

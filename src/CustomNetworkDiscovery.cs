@@ -1,0 +1,7 @@
+using UnityEngine.Networking;
+
+/// <summary>
+/// Broadcasts a hosted match, on the network manager's object.
+/// </summary>
+public class CustomNetworkDiscovery : NetworkDiscovery {
+}
