@@ -31,7 +31,7 @@ public static class Scenes {
       manager = new GameObject("Network Manager", typeof(CustomNetworkDiscovery)).AddComponent<CustomNetworkManager>();
       manager.onlineScene = "Game";
       manager.offlineScene = "Menu";
-      manager.playerPrefab = Engine.Prefab(new GameObject("Player", typeof(InGameUI), typeof(FinishGameUI), typeof(ZoomUI)));
+      manager.playerPrefab = Engine.Prefab(new GameObject("Player", typeof(InGameUI), typeof(FinishGameUI), typeof(ZoomUI), typeof(Player)));
       Set(manager.playerPrefab.GetComponent<ZoomUI>(), "buttonImage", new Texture2D(2, 2));
     }
     MainMenuUI menu = new GameObject("Main Menu").AddComponent<MainMenuUI>();
@@ -49,6 +49,7 @@ public static class Scenes {
     Set(spawner, "whitePiece", Piece(Colour.White));
     Set(spawner, "blackPiece", Piece(Colour.Black));
     new GameObject("Score Manager", typeof(ScoreManager));
+    new GameObject("Turn Manager", typeof(TurnManager));
     Camera camera = new GameObject("Main Camera").AddComponent<Camera>();
     camera.orthographic = true;
     camera.orthographicSize = 6f;

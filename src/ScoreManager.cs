@@ -55,11 +55,11 @@ public class ScoreManager : NetworkBehaviour
             case Colour.White:
                 scoreBoard.whiteScore++;
 
-                var whiteResult = FindObjectsOfType<InGameCanvas>();
+                var whiteResult = FindObjectsOfType<InGameUI>();
                 foreach (var i in whiteResult)
                 {
-                    // Every canvas gets both totals, not just the team that scored.
-                    i.Rpc_SetScores(scoreBoard.whiteScore, scoreBoard.blackScore);
+                    // Every in-game screen gets both totals, not just the team that scored.
+                    i.setScore(scoreBoard.whiteScore, scoreBoard.blackScore);
                 }
                
                 break;
@@ -67,10 +67,10 @@ public class ScoreManager : NetworkBehaviour
             case Colour.Black:
                 scoreBoard.blackScore++;
 
-                var blackResult = FindObjectsOfType<InGameCanvas>();
+                var blackResult = FindObjectsOfType<InGameUI>();
                 foreach (var i in blackResult)
                 {
-                    i.Rpc_SetScores(scoreBoard.whiteScore, scoreBoard.blackScore);
+                    i.setScore(scoreBoard.whiteScore, scoreBoard.blackScore);
                 }
                 break;
         }
@@ -91,10 +91,10 @@ public class ScoreManager : NetworkBehaviour
 
         if (winner != Colour.Nothing)
         {
-            FinishGameCanvas[] gameEndCanvases = FindObjectsOfType<FinishGameCanvas>();
-            foreach (FinishGameCanvas endGame in gameEndCanvases)
+            FinishGameUI[] gameEndCanvases = FindObjectsOfType<FinishGameUI>();
+            foreach (FinishGameUI endGame in gameEndCanvases)
             {
-                endGame.Rpc_forceWin(winner);
+                endGame.enableWinPrompt(winner);
             }
         }
     }
