@@ -102,7 +102,7 @@ public class MainMenuUI : MonoBehaviour {
       GUI.DrawTexture(hostField, blackTexture);
       uiHelper.guiModifyTransparency(1f);
       if(uiHelper.button(hostField,"Host")){
-
+        networkManager.setDiscoveryStatus(CustomNetworkManager.ThreadStatus.Broadcast, hostName);
       }
 
       buttonRect.y = Screen.height * 0.35f;
@@ -173,6 +173,7 @@ public class MainMenuUI : MonoBehaviour {
       string[] ipAndPort = server.Split('|');
       networkManager.networkAddress =  ipAndPort[1];
       networkManager.networkPort = int.Parse(ipAndPort[2]);
+      networkManager.StartClient();
     }
     
     /// <summary>

@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using Enums;
 using UnityEngine;
 using UnityEngine.Networking;
@@ -186,5 +187,48 @@ public class GameTests {
     Assert.Equal(1f, Camera.main.orthographicSize);
     Program.Run("click 240 190");
     Assert.Equal(new[] { "X", "" }, Shown("Button"));
+  }
+
+  [Fact]
+  public void HostBroadcastsItsNamedMatchUntilExit() {
+    Play("click 160 192", "type 50 120 Alpha", "click 250 120");
+    CustomNetworkManager manager = Object.FindObjectOfType<CustomNetworkManager>();
+    Assert.Contains("X", Shown("Button"));
+    Assert.Equal(CustomNetworkManager.ThreadStatus.Broadcast, manager.CurrentStatus);
+    Assert.True(SpinWait.SpinUntil(() => manager.NetworkThread.Call<string[]>("getReceivedBroadcasts").Contains("Alpha|127.0.0.1|7777"), 5000));
+    Program.Run("click 290 30");
+    Program.Run("click 100 280");
+    Program.Run("click 160 285");
+    Assert.False(manager.GetComponent<CustomNetworkDiscovery>().running);
+    Assert.False(NetworkServer.active);
+    Program.Run("click 160 192");
+    Assert.Equal(CustomNetworkManager.ThreadStatus.Off, manager.CurrentStatus);
+  }
+
+  [Fact]
+  public void FoundMatchesAreListedScrolledAndJoined() {
+    Play("click 160 192");
+    CustomNetworkManager manager = Object.FindObjectOfType<CustomNetworkManager>();
+    // Other copies' hosts.
+    string[] names = { "Beta", "Gamma", "Delta" };
+    CustomNetworkDiscovery[] hosts = names.Select((name, i) => new GameObject(name).AddComponent<CustomNetworkDiscovery>()).ToArray();
+    for (int i = 0; i < hosts.Length; i++) {
+      hosts[i].broadcastData = names[i] + "|" + (7781 + i);
+      hosts[i].Initialize();
+      hosts[i].StartAsServer();
+    }
+    for (int wait = 0; wait < 50 && Shown("Button").Intersect(names).Count() < 3; wait++) {
+      Program.Run("wait 5");
+    }
+    hosts.ToList().ForEach(h => h.StopBroadcast());
+    Assert.Equal(names.OrderBy(n => n), Shown("Button").Intersect(names).OrderBy(n => n));
+    string[] listed = manager.NetworkThread.Call<string[]>("getReceivedBroadcasts");
+    Program.Run("click 308 400");
+    Assert.Equal(96f, Engine.Drawn.First(c => c.text == listed[0].Split('|')[0]).rect.y);
+    Program.Run("click 160 120");
+    Assert.Equal(int.Parse(listed[0].Split('|')[2]), manager.networkPort);
+    manager.joinGame(2);
+    Assert.Equal("127.0.0.1", manager.networkAddress);
+    Assert.Equal(int.Parse(listed[2].Split('|')[2]), manager.networkPort);
   }
 }
