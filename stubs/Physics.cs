@@ -48,12 +48,12 @@ namespace UnityEngine {
       foreach (BoxCollider box in Object.FindObjectsOfType<BoxCollider>()) {
         float near = 0f, far = float.MaxValue;
         for (int axis = 0; axis < 3; axis++) {
+          if (ray.direction[axis] == 0f) {
+            near = box.Low(axis) <= ray.origin[axis] && ray.origin[axis] <= box.High(axis) ? near : float.MaxValue;
+            continue;
+          }
           float low = (box.Low(axis) - ray.origin[axis]) / ray.direction[axis];
           float high = (box.High(axis) - ray.origin[axis]) / ray.direction[axis];
-          if (ray.direction[axis] == 0f) {
-            low = box.Low(axis) <= ray.origin[axis] && ray.origin[axis] <= box.High(axis) ? float.MinValue : float.MaxValue;
-            high = float.MaxValue;
-          }
           near = Math.Max(near, Math.Min(low, high));
           far = Math.Min(far, Math.Max(low, high));
         }

@@ -130,7 +130,7 @@ namespace UnityEngine {
     public Collider collider;
   }
 
-  public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+  public enum TextAnchor { UpperCenter, MiddleCenter, LowerCenter }
 
   public enum FontStyle { Normal, Bold }
 
