@@ -127,11 +127,12 @@ public static class Program {
       Console.WriteLine(FormattableString.Invariant($"{kind} ({rect.x:0.#}, {rect.y:0.#}, {rect.width:0.#}, {rect.height:0.#}) \"{text}\" {colour}"));
     }
     GridGenerator grid = Object.FindObjectOfType<GridGenerator>();
+    CheckerPiece[] pieces = Object.FindObjectsOfType<CheckerPiece>();
     for (int y = 7; grid != null && y >= 0; y--) {
       char[] row = new char[8];
       for (int x = 0; x < 8; x++) {
         Cell cell = grid.CellPositions[x, y];
-        CheckerPiece piece = Object.FindObjectsOfType<CheckerPiece>().FirstOrDefault(p => p.transform.position == cell.transform.position);
+        CheckerPiece piece = pieces.FirstOrDefault(p => p.transform.position == cell.transform.position);
         row[x] = cell.GetComponent<SpriteRenderer>().color.Equals(Color.white) ? '.' : '*';
         if (piece != null) {
           row[x] = piece.TeamColour.ToString()[0];
