@@ -31,8 +31,8 @@ public class TurnManager : NetworkBehaviour {
     }
     else if(cell != null && selectedPiece != null && cell.CurrentMovementType == Cell.MovementType.Valid){
       GridGenerator gridGenerator = FindObjectOfType<GridGenerator>();
-      for(int x = 0; gridGenerator.withinGridBounds(x, 0); x++){
-        for(int y = 0; gridGenerator.withinGridBounds(0, y); y++){
+      for(int x = 0; x < gridGenerator.CellPositions.GetLength(0); x++){
+        for(int y = 0; y < gridGenerator.CellPositions.GetLength(1); y++){
           if(gridGenerator.CellPositions[x, y] == cell){
             selectedPiece.deselectPiece();
             selectedPiece.setNewPosition(x, y);
