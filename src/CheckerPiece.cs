@@ -328,8 +328,8 @@ public class CheckerPiece : NetworkBehaviour
                 // Check if the target position is empty.
                 if (gridGenerator.CellPositions[xPos, yPos].OccupiedStatus == Colour.Nothing)
                 {
-                    // Plain moves are skipped once a jump has set canKill. Directions checked
-                    // earlier may still be marked Valid.
+                    // Plain moves are skipped once a jump has set canKill; the first jump clears
+                    // those marked in directions checked earlier.
                     if (!canKill)
                     {
                         // Set the cell to be selectable.
@@ -352,6 +352,18 @@ public class CheckerPiece : NetworkBehaviour
                     // in the lines above.
                     if (gridGenerator.withinGridBounds(newY, newX) && gridGenerator.CellPositions[newY, newX].OccupiedStatus == Colour.Nothing)
                     {
+                        // A capture is forced: plain moves marked before the first jump go.
+                        for (int x = 0; !canKill && gridGenerator.withinGridBounds(x, 0); x++)
+                        {
+                            for (int y = 0; gridGenerator.withinGridBounds(0, y); y++)
+                            {
+                                if (gridGenerator.CellPositions[x, y].CurrentMovementType == Cell.MovementType.Valid)
+                                {
+                                    gridGenerator.CellPositions[x, y].setMovementType(Cell.MovementType.Invalid, serverOnly);
+                                }
+                            }
+                        }
+
                         //Set the cell to be selectable.
                         gridGenerator.CellPositions[newY, newX].setMovementType(Cell.MovementType.Valid, serverOnly);
 

@@ -107,7 +107,7 @@ public class GameTests {
 
   [Fact]
   public void CrownedManIsAKingThatMovesBothWays() {
-    PlaySinglePlayer("6 2,5 3,3 5,4 4,5 3,3 5,5 5,6 4,4 2,5 3,4 6,5 5,2 2,1 3,5 7,4 6,3 5,5 7,6 4,7 3,5 7");
+    PlaySinglePlayer("6 2,5 3,3 5,4 4,5 3,3 5,5 5,6 4,4 2,5 3,6 6,5 5,2 2,1 3,5 7,6 6,3 5,5 7,1 5,0 4,5 7");
     CheckerPiece king = Object.FindObjectsOfType<CheckerPiece>().Single(p => p.transform.position == new Vector3(5, 7));
     Assert.True(king.IsKing);
     Assert.True(king.transform.GetChild(1).gameObject.activeSelf);
@@ -124,6 +124,8 @@ public class GameTests {
     Assert.Equal("2,4", Marked());
     PlaySinglePlayer("2 2,3 3,7 5,6 4,0 2,1 3,6 4,7 3,6 2");
     Assert.Equal("5,3", Marked());
+    PlaySinglePlayer("2 2,3 3,1 5,2 4,3 3");
+    Assert.Equal("1,5", Marked());
   }
 
   [Fact]
@@ -225,8 +227,12 @@ public class GameTests {
     string[] listed = manager.NetworkThread.Call<string[]>("getReceivedBroadcasts");
     Program.Run("click 308 400");
     Assert.Equal(96f, Engine.Drawn.First(c => c.text == listed[0].Split('|')[0]).rect.y);
+    System.IO.TextWriter error = System.Console.Error;
+    System.IO.StringWriter log = new System.IO.StringWriter();
+    System.Console.SetError(log);
     Program.Run("click 160 120");
-    Assert.Equal(int.Parse(listed[0].Split('|')[2]), manager.networkPort);
+    System.Console.SetError(error);
+    Assert.Contains("StartClient: connecting to 127.0.0.1:" + listed[0].Split('|')[2], log.ToString());
     manager.joinGame(2);
     Assert.Equal("127.0.0.1", manager.networkAddress);
     Assert.Equal(int.Parse(listed[2].Split('|')[2]), manager.networkPort);
