@@ -13,7 +13,7 @@ public class CheckerPiece : NetworkBehaviour
     /// <summary>
     /// Component Fields
     /// </summary>
-    #region Componenet Fields
+    #region Component Fields
     private Rigidbody rb;
     #endregion
 
@@ -341,16 +341,13 @@ public class CheckerPiece : NetworkBehaviour
                 }
                 else if (gridGenerator.CellPositions[xPos, yPos].OccupiedStatus != teamColour)
                 {
-                    // newY holds the x index and newX the y index of the landing cell beyond the
-                    // opponent. From (2,2) over (3,3): newY = (3-2)*2+2 = 4 and newX = (3-2)*2+2 =
-                    // 4, so the piece lands on (4,4).
-                    int newY = ((xPos - newPosition.x) * 2) + newPosition.x;
-                    print(xPos + " " + newY);
-                    int newX = ((yPos - newPosition.y) * 2) + newPosition.y;
+                    // The landing cell beyond the opponent. From (2,2) over (3,3): landingX =
+                    // (3-2)*2+2 = 4 and landingY = (3-2)*2+2 = 4, so the piece lands on (4,4).
+                    int landingX = ((xPos - newPosition.x) * 2) + newPosition.x;
+                    print(xPos + " " + landingX);
+                    int landingY = ((yPos - newPosition.y) * 2) + newPosition.y;
 
-                    // The index order [newY, newX] matches [x, y], because the names are swapped
-                    // in the lines above.
-                    if (gridGenerator.withinGridBounds(newY, newX) && gridGenerator.CellPositions[newY, newX].OccupiedStatus == Colour.Nothing)
+                    if (gridGenerator.withinGridBounds(landingX, landingY) && gridGenerator.CellPositions[landingX, landingY].OccupiedStatus == Colour.Nothing)
                     {
                         // A capture is forced: plain moves marked before the first jump go.
                         for (int x = 0; !canKill && gridGenerator.withinGridBounds(x, 0); x++)
@@ -365,7 +362,7 @@ public class CheckerPiece : NetworkBehaviour
                         }
 
                         //Set the cell to be selectable.
-                        gridGenerator.CellPositions[newY, newX].setMovementType(Cell.MovementType.Valid, serverOnly);
+                        gridGenerator.CellPositions[landingX, landingY].setMovementType(Cell.MovementType.Valid, serverOnly);
 
                         //Set the status of the piece.
                         isStuck = false;
