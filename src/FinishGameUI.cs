@@ -25,7 +25,6 @@ public class FinishGameUI : NetworkBehaviour {
         base.OnStartLocalPlayer();
 
         uiHelper = new UIHelper(320, 480);
-        blackBackground = new Texture2D(2, 2);
         blackBackground = uiHelper.textureCreateColouredTexture(2, 2, Color.black);
     }
 

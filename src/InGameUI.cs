@@ -31,8 +31,7 @@ public class InGameUI : NetworkBehaviour {
     }
     
     //Used to return to default colour after turn text colours change
-    Color oldGUIColour = new Color();
-    oldGUIColour = GUI.contentColor;
+    Color oldGUIColour = GUI.contentColor;
     
     
     // Index 0 colours the black turn text and index 1 the white; the side to move is green.

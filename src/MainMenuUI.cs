@@ -35,7 +35,6 @@ public class MainMenuUI : MonoBehaviour {
     void Start(){
       uiHelper = new UIHelper(320,480);
       
-      blackTexture = new Texture2D(2,2);
       blackTexture = uiHelper.textureCreateColouredTexture(2,2, Color.black);
       
       // Texture rows count from the bottom, so element 0 holds the image's lower rows and is drawn

@@ -21,11 +21,11 @@ public class UIHelper{
   
   public float XPercentage{
     // Current over reference width; e.g. 640 against 320 gives 2.
-    get{ return Screen.width / (float)(referenceWidth);}
+    get{ return Screen.width / (float)referenceWidth;}
   }
   
   public float YPercentage{
-    get{ return Screen.height / (float)(referenceHeight);}
+    get{ return Screen.height / (float)referenceHeight;}
   }
   
   
