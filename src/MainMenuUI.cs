@@ -180,21 +180,21 @@ public class MainMenuUI : MonoBehaviour {
     /// row.
     /// </summary>
     private Texture2D[] splitTexture(Texture2D texture){
-      Texture2D topHalf = new Texture2D(texture.width, texture.height / 2);
-      Texture2D bottomHalf = new Texture2D(texture.width, texture.height / 2);
+      Texture2D lowerHalf = new Texture2D(texture.width, texture.height / 2);
+      Texture2D upperHalf = new Texture2D(texture.width, texture.height / 2);
 
-      for(int x = 0; x < topHalf.height; x++){
-        for(int y = 0; y < topHalf.width; y++){
-          topHalf.SetPixel(y,x, texture.GetPixel(y,x));
-          bottomHalf.SetPixel(y,x + topHalf.height, texture.GetPixel(y,x + topHalf.height));
+      for(int y = 0; y < lowerHalf.height; y++){
+        for(int x = 0; x < lowerHalf.width; x++){
+          lowerHalf.SetPixel(x,y, texture.GetPixel(x,y));
+          upperHalf.SetPixel(x,y + lowerHalf.height, texture.GetPixel(x,y + lowerHalf.height));
         }
       }
       
-      topHalf.Apply();
-      bottomHalf.Apply();
+      lowerHalf.Apply();
+      upperHalf.Apply();
       Texture2D[] textures = new Texture2D[2];
-      textures[0] = topHalf;
-      textures[1] = bottomHalf;
+      textures[0] = lowerHalf;
+      textures[1] = upperHalf;
       
       return textures;
     }
