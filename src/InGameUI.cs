@@ -99,8 +99,8 @@ public class InGameUI : NetworkBehaviour {
     return turnColours;
   }
   
-  public void initialiseText(string blackTurnText, string whiteTurntext){
+  public void initialiseText(string blackTurnText, string whiteTurnText){
     this.blackTurnText = blackTurnText;
-    this.whiteTurnText = whiteTurntext;
+    this.whiteTurnText = whiteTurnText;
   }
 }

@@ -56,10 +56,10 @@ public class ScoreManager : NetworkBehaviour
                 scoreBoard.whiteScore++;
 
                 var whiteResult = FindObjectsOfType<InGameUI>();
-                foreach (var i in whiteResult)
+                foreach (var inGameUI in whiteResult)
                 {
                     // Every in-game screen gets both totals, not just the team that scored.
-                    i.setScore(scoreBoard.whiteScore, scoreBoard.blackScore);
+                    inGameUI.setScore(scoreBoard.whiteScore, scoreBoard.blackScore);
                 }
                
                 break;
@@ -68,9 +68,9 @@ public class ScoreManager : NetworkBehaviour
                 scoreBoard.blackScore++;
 
                 var blackResult = FindObjectsOfType<InGameUI>();
-                foreach (var i in blackResult)
+                foreach (var inGameUI in blackResult)
                 {
-                    i.setScore(scoreBoard.whiteScore, scoreBoard.blackScore);
+                    inGameUI.setScore(scoreBoard.whiteScore, scoreBoard.blackScore);
                 }
                 break;
         }

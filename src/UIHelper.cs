@@ -41,16 +41,15 @@ public class UIHelper{
   /// Creates the coloured texture. Will use colour for block of completed colour
   /// </summary>
   /// <returns>The coloured texture.</returns>
-  /// <param name="x">The x coordinate.</param>
-  /// <param name="y">The y coordinate.</param>
+  /// <param name="width">The width in pixels.</param>
+  /// <param name="height">The height in pixels.</param>
   /// <param name="colour">Colour.</param>
-  public  Texture2D textureCreateColouredTexture(int x, int y, Color colour){
-      // x is the width and y the height in pixels.
-      Texture2D texture = new Texture2D(x,y, TextureFormat.ARGB32, false);
+  public  Texture2D textureCreateColouredTexture(int width, int height, Color colour){
+      Texture2D texture = new Texture2D(width,height, TextureFormat.ARGB32, false);
       
-      for(int height = 0; height < y; height++){
-            for(int width = 0; width < x; width++){ 
-                texture.SetPixel(width, height, colour);
+      for(int y = 0; y < height; y++){
+            for(int x = 0; x < width; x++){ 
+                texture.SetPixel(x, y, colour);
             }
         }
         
@@ -65,26 +64,26 @@ public class UIHelper{
   /// Inner colour is the block colour and the border colour is for the border
   /// </summary>
   /// <returns>The coloured texture.</returns>
-  /// <param name="x">The x coordinate.</param>
-  /// <param name="y">The y coordinate.</param>
+  /// <param name="width">The width in pixels.</param>
+  /// <param name="height">The height in pixels.</param>
   /// <param name="innerColour">Inner colour.</param>
   /// <param name="borderColour">Border colour.</param>
-  public Texture2D textureCreateColouredTexture(int x, int y, Color innerColour, Color borderColour){
-      Texture2D texture = new Texture2D(x,y, TextureFormat.ARGB32, false);
+  public Texture2D textureCreateColouredTexture(int width, int height, Color innerColour, Color borderColour){
+      Texture2D texture = new Texture2D(width,height, TextureFormat.ARGB32, false);
       // Clamp and point filtering keep the one-pixel border sharp when this small texture is
       // stretched as a box background.
       texture.wrapMode = TextureWrapMode.Clamp;
       texture.filterMode = FilterMode.Point;
       
-      for(int height = 0; height < y; height++){
-            for(int width = 0; width < x; width++){ 
+      for(int y = 0; y < height; y++){
+            for(int x = 0; x < width; x++){ 
                 // The outermost row and column on each side take the border colour; at 2 pixels or
                 // less on an axis every pixel is border.
-                if(width == 0 || width == x-1 ||height == 0 || height == y-1){
-                    texture.SetPixel(width, height, borderColour);
+                if(x == 0 || x == width-1 ||y == 0 || y == height-1){
+                    texture.SetPixel(x, y, borderColour);
                 }
                 else{
-                    texture.SetPixel(width, height, innerColour);
+                    texture.SetPixel(x, y, innerColour);
                 }
             }
         }
