@@ -44,11 +44,11 @@ public class CheckerPieceSpawner : NetworkBehaviour
     /// <summary>
     /// Spawn in a piece.
     /// </summary>
-    /// <param name="startPos">Where the piece should be spawned on the Y axis, Black usually starts at 0, whereas, White usually starts with a Y value of [array width] - 3.</param>
+    /// <param name="startPos">Where the piece should be spawned on the Y axis, Black usually starts at 0, whereas, White usually starts with a Y value of [row count] - 3.</param>
     /// <param name="piece">Which piece is being spawned, this is typically to be Black or White.</param>
     private void spawnPiece(int startPos, CheckerPiece piece)
     {
-        //Loop for three columns of the grid network, checking along the way whether or not they are allowed to have a piece spawn in them.
+        //Loop for three rows of the grid network, checking along the way whether or not they are allowed to have a piece spawn in them.
         for (int y = startPos; y < startPos + 3; y++)
         {
             //Loop through the X axis of the grid.

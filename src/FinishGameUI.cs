@@ -75,11 +75,11 @@ public class FinishGameUI : NetworkBehaviour {
     {
         GUI.skin.button.normal.textColor = Color.red;
         GUI.skin.button.fontSize = uiHelper.scaleFontSize(30);
-        Rect wPos = new Rect(Screen.width - 60f * uiHelper.XPercentage, 5f * uiHelper.YPercentage, 55f * uiHelper.XPercentage, 55f * uiHelper.YPercentage);
+        Rect buttonRect = new Rect(Screen.width - 60f * uiHelper.XPercentage, 5f * uiHelper.YPercentage, 55f * uiHelper.XPercentage, 55f * uiHelper.YPercentage);
         uiHelper.guiModifyTransparency(0.75f);
-        GUI.DrawTexture(wPos, blackBackground);
+        GUI.DrawTexture(buttonRect, blackBackground);
         uiHelper.guiModifyTransparency(1.0f);
-        if (uiHelper.button(wPos, "X"))
+        if (uiHelper.button(buttonRect, "X"))
         {
             Cmd_toggleSurrenderPrompt(true, clientColour);
         }
